@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CloudDestroy : MonoBehaviour
+{
+    private void OnBecameInvisible()
+    {
+        Destroy(this.gameObject);
+    }
+}
