@@ -16,7 +16,8 @@ public class Enemy : MonoBehaviour
     //types of enemies
     public enum eType
     {
-        cartoonViking
+        cartoonViking,
+        vert
     }
 
     //types of worlds
@@ -218,9 +219,9 @@ public class Enemy : MonoBehaviour
     private void Kill()
     {
         // Clears the player's target so it does not point at a destroyed object.
-        if (player.target == gameObject) player.target = null;
+        if (player.target == this) player.target = null;
 
-        int x = Random.Range(0, droppedWeapons.Length-1);
+        int x = Random.Range(0, droppedWeapons.Length);
 
         if(droppedWeapons[x] != null)
         {
@@ -346,13 +347,12 @@ public class Enemy : MonoBehaviour
     private void DamagePlayer()
     {
         // Does nothing during knockback; otherwise the player must be on the side faced when the
-        // attack began and within attackRange, and for a right-facing attack also within 0.5 units
-        // vertically.
+        // attack began, within attackRange and within 0.5 units vertically.
         if (state == eState.knockback) return;
 
         else if (facingAtAttack == 1 && distanceToPlayer <= attackRange && distanceToPlayer >= 0 && Mathf.Abs(player.transform.position.y - transform.position.y) <= 0.5f) player.DamagePlayer(this);
 
-        else if (facingAtAttack == 0 && distanceToPlayer >= -attackRange && distanceToPlayer <= 0) player.DamagePlayer(this);
+        else if (facingAtAttack == 0 && distanceToPlayer >= -attackRange && distanceToPlayer <= 0 && Mathf.Abs(player.transform.position.y - transform.position.y) <= 0.5f) player.DamagePlayer(this);
     }
 
     //a method to make the enemy fall at all times

@@ -226,7 +226,7 @@ public class Player : MonoBehaviour
 
         else if (other.tag == "DetectionZone")
         {
-            if (other.GetComponentInParent<Enemy>().enemyType == Enemy.eEnemyType.vert)
+            if (other.GetComponentInParent<Enemy>().enemyType == Enemy.eType.vert)
             {
                 other.GetComponentInParent<Enemy>().ChangePose();
             }

@@ -132,7 +132,7 @@ public class Portal : MonoBehaviour
         aliveEnemies = FindObjectsOfType<Enemy>();
         foreach (Enemy enemies in aliveEnemies)
         {
-            if (enemies.enemyWorld == Enemy.eEnemyWorld.Overworld)
+            if (enemies.enemyWorld == Enemy.eWorld.overworld)
             {
                 enemies.gameObject.SetActive(!starter);
             }

@@ -296,25 +296,25 @@ public class Stage_One : MonoBehaviour
 
         switch (player.weapon)
         {
-            case Player.eWeapon.none:
+            case global::Player.eWeapon.none:
                 Instantiate(axe, new Vector3(Player.transform.position.x, 15, 0), Quaternion.identity);
                 yield return new WaitUntil(() => dropped);
                 yield return new WaitForSeconds(1);
                 decisionManager.StartDecisions(2);
                 break;
-            case Player.eWeapon.axe:
+            case global::Player.eWeapon.axe:
                 Instantiate(sword, new Vector3(Player.transform.position.x, 15, 0), Quaternion.identity);
                 yield return new WaitUntil(() => dropped);
                 yield return new WaitForSeconds(1);
                 decisionManager.StartDecisions(3);
                 break;
-            case Player.eWeapon.spear:
+            case global::Player.eWeapon.spear:
                 Instantiate(axe, new Vector3(Player.transform.position.x, 15, 0), Quaternion.identity);
                 yield return new WaitUntil(() => dropped);
                 yield return new WaitForSeconds(1);
                 decisionManager.StartDecisions(4);
                 break;
-            case Player.eWeapon.sword:
+            case global::Player.eWeapon.sword:
                 Instantiate(spear, new Vector3(Player.transform.position.x, 15, 0), Quaternion.identity);
                 yield return new WaitUntil(() => dropped);
                 yield return new WaitForSeconds(1);
