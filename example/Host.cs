@@ -14,7 +14,7 @@ public static class Host
     {
         Print = print;
         Engine.print = print;
-        Engine.quit = false;
+        Engine.Reset();
         Engine.buildScene = Scenes.Build;
         Engine.LoadScene(0);
     }

@@ -102,6 +102,12 @@ namespace UnityEngine
         private static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
 
+        internal static void Reset()
+        {
+            pending.Clear();
+            held.Clear();
+        }
+
         internal static void BeginFrame()
         {
             down.Clear();

@@ -55,6 +55,14 @@ namespace UnityEngine
             for (int i = (int)Math.Round(seconds / frameTime); i > 0 && !quit; i--) Frame();
         }
 
+        /// <summary>A fresh game: time from 0, no keys held, not quitting.</summary>
+        public static void Reset()
+        {
+            frame = 0;
+            quit = false;
+            Input.Reset();
+        }
+
         public static void LoadScene(int index)
         {
             foreach (var o in objects) o.destroyed = true;
