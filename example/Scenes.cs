@@ -170,9 +170,9 @@ public static class Scenes
             if (i == 5) area.AddComponent<DialogueTrigger>().dialogue = Talk("Odin", "Two trials stand before you.");
             if (i == 6) area.AddComponent<DialogueTrigger>().dialogue = Talk("Odin", "Agility first, then wisdom.");
         }
-        Obj("Parkour", 30, tag: "Monologue").AddComponent<DialogueTrigger>().dialogue = Talk("Ragnar", "A spear could carry me across the gap.");
-        foreach (var (name, x) in new[] { ("Bridge", 50f), ("Trials", 70f), ("Valhalla", 95f) })
+        foreach (var (name, x) in new[] { ("Parkour", 30f), ("Bridge", 50f), ("Trials", 70f), ("Valhalla", 95f) })
             Obj(name, x, tag: "Monologue").AddComponent<BoxCollider>();
+        GameObject.Find("Parkour").AddComponent<DialogueTrigger>().dialogue = Talk("Ragnar", "A spear could carry me across the gap.");
         Obj("PickWeapon", -3, tag: "Cutscene").AddComponent<BoxCollider>();
         Obj("KillZone", 0, -5).AddComponent<BoxCollider>();
         DeadAlly("Dead_Axe", 1f, Pickup.eType.axe, labelPrefab);
@@ -389,9 +389,9 @@ public static class Scenes
     private static Event[] Events()
     {
         Event E(params Decision[] decisions) => new Event { decisions = decisions };
-        Event Gift(string weapon, string final) => E(
-            Step(Ask($"{weapon} fell from the sky. Will you wield it?", "I will.", "I will not.", "Only if Odin wills it.")),
-            Step(Ask(), correct: final == "LightningLava" ? new[] { 1, 2 } : new[] { 1, 3 }, wrong: "Wrong", final: final));
+        Event Gift(string prompt, int[] correct, string final) => E(
+            Step(Ask(prompt, "I will.", "I will not.", "Only if Odin wills it.")),
+            Step(Ask(), correct: correct, wrong: "Wrong", final: final));
         return new[]
         {
             E(Step(Ask("Stop! Who would cross this bridge must answer me these questions three.", "Ask.", "I am not afraid.", "Let me pass.")),
@@ -403,10 +403,10 @@ public static class Scenes
               Step(Ask(), correct: new[] { 3 }, wrong: "Toss", final: "TossBridgeKeeper")),
             E(Step(Ask("Odin's raven speaks: a gift will fall for the one who waits.", "I will wait.", "No.", "I am ready.")),
               Step(Ask(), correct: new[] { 1, 3 }, wrong: "No", final: "Okay")),
-            Gift("An axe", "Continue"),
-            Gift("A sword", "Continue"),
-            Gift("An axe", "Continue"),
-            Gift("A spear", "LightningLava"),
+            Gift("An axe fell from the sky. Will you wield it?", new[] { 1, 3 }, "Continue"),
+            Gift("A sword fell from the sky. Will you wield it?", new[] { 1, 3 }, "Continue"),
+            Gift("An axe fell where your spear should be. Will you wield it?", new[] { 1, 3 }, "Continue"),
+            Gift("A spear fell from the sky. Will you call the lightning to test it?", new[] { 1, 2 }, "LightningLava"),
             E(Step(Ask("The gates of Valhalla. Will you fight for your seat?", "I will fight.", "I will wait.", "Strike me down.")),
               Step(Ask(), correct: new[] { 1 }, wrong: "No", final: "Opponent")),
         };

@@ -32,6 +32,7 @@ public static class Game
     public static void Do(params string[] lines)
     {
         foreach (string line in lines) Host.Exec(line);
+        Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
     }
 
     public static Player Player => Object.FindObjectOfType<Player>();
