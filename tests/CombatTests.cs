@@ -3,13 +3,6 @@ using UnityEngine.UI;
 // Jobs 7 to 12: weapon choice, attacks, spear throw, sword block, vikings, player damage and death
 public class CombatTests
 {
-    private static Enemy Spawn(string name, float x, float y = 0)
-    {
-        Game.Player.enemy.SpawnEnemy(name, x, y);
-        Game.Do("wait 0.04");
-        return Game.Vikings.Last();
-    }
-
     private static Player Armed(Player.eWeapon weapon)
     {
         Player player = Game.Free();
@@ -55,7 +48,7 @@ public class CombatTests
     public void AttacksHitTheTargetInRangeOncePerDelay()
     {
         Player player = Armed(Player.eWeapon.axe);
-        Enemy viking = Spawn("CartoonViking00", -5);
+        Enemy viking = Game.Spawn("CartoonViking00", -5);
         viking.health = 10;
         Game.Do("touch Player CartoonViking00(Clone)", "tap Mouse0");
         Assert.Equal("Player_Light_1_Axe", Game.Of<Animator>("Player").currentState);
@@ -81,7 +74,7 @@ public class CombatTests
     public void ThrownSpearFliesHitsAndLeavesAPickupOnEitherSide()
     {
         Player player = Armed(Player.eWeapon.spear);
-        Enemy viking = Spawn("CartoonViking00", 0);
+        Enemy viking = Game.Spawn("CartoonViking00", 0);
         viking.health = 10;
         Game.Do("tap Mouse1");
         Assert.Equal(Player.eWeapon.none, player.weapon);
@@ -109,7 +102,7 @@ public class CombatTests
     public void SwordBlocksUntilReleaseOrItsDurationThenCoolsDown()
     {
         Player player = Armed(Player.eWeapon.sword);
-        Enemy viking = Spawn("CartoonViking00", -5);
+        Enemy viking = Game.Spawn("CartoonViking00", -5);
         Game.Do("press Mouse1", "wait 0.02");
         Assert.Equal("Player_Block_1_Sword", Game.Of<Animator>("Player").currentState);
         player.DamagePlayer(viking);
@@ -129,7 +122,7 @@ public class CombatTests
     public void HitVikingIsKnockedBackDazedReadiesAndRunsAtThePlayer()
     {
         Player player = Game.Free();
-        Enemy viking = Spawn("CartoonViking00", -2);
+        Enemy viking = Game.Spawn("CartoonViking00", -2);
         viking.health = 3;
         Game.Do("wait 0.5");
         Assert.Equal(-2f, viking.transform.position.x);
@@ -156,7 +149,7 @@ public class CombatTests
         Game.Do("wait 0.2");
         Assert.Null(Game.Named("CartoonViking00(Clone)"));
 
-        Spawn("CartoonViking01", 10);
+        Game.Spawn("CartoonViking01", 10);
         Game.Do("touch CartoonViking01(Clone) KillZone", "wait 0.02");
         Assert.Empty(Game.Vikings);
     }
@@ -165,7 +158,7 @@ public class CombatTests
     public void DetectionZoneReadiesOnlyAVertViking()
     {
         Game.Free();
-        Enemy viking = Spawn("CartoonViking01", 20);
+        Enemy viking = Game.Spawn("CartoonViking01", 20);
         viking.enemyType = Enemy.eType.cartoonViking;
         Game.Do("touch Player DetectionZone", "wait 1");
         Assert.Equal(1, viking.currentPose);
@@ -184,7 +177,7 @@ public class CombatTests
     public void HitLowersHealthAndBarFlashesAndDeathReloadsTheMenu()
     {
         Player player = Game.Free();
-        Enemy viking = Spawn("CartoonViking00", -5);
+        Enemy viking = Game.Spawn("CartoonViking00", -5);
         viking.attackDamage = 4;
         player.DamagePlayer(viking);
         Assert.Equal(6f, player.health);

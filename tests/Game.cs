@@ -46,5 +46,12 @@ public static class Game
         target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 
     public static object Call(object target, string name, params object[] args) =>
-        target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, args.Select(a => a.GetType()).ToArray(), null).Invoke(target, args);
+        target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
+
+    public static Enemy Spawn(string name, float x, float y = 0)
+    {
+        Player.enemy.SpawnEnemy(name, x, y);
+        Do("wait 0.04");
+        return Vikings.Last();
+    }
 }

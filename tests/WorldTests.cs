@@ -65,8 +65,12 @@ public class WorldTests
         Assert.False(player.inCutscene);
         Assert.Null(Label);
 
+        Enemy overworldViking = Game.Spawn("CartoonViking00", 60), underworldViking = Game.Spawn("CartoonViking00", 62);
+        underworldViking.enemyWorld = Enemy.eWorld.underworld;
         Game.Do("touch Player GreenPortal(Clone)", "tap E", "wait 2.6");
         Assert.True(Stage.underworld.activeSelf);
+        Assert.False(overworldViking.gameObject.activeSelf);
+        Assert.True(underworldViking.gameObject.activeSelf);
         Game.Do("wait 4.5");
         Assert.NotNull(Game.Named("Agility_Map(Clone)"));
         Assert.NotNull(Game.Named("AgilityCam"));
