@@ -68,10 +68,7 @@ public static class Scenes
         // The player, its weapons (in the order of Player.eWeapon) and the thrown spears
         var p = Obj("Player", -6, 0, tag: "Player");
         var player = p.AddComponent<Player>();
-        p.AddComponent<CharacterController>();
-        p.AddComponent<Animator>();
-        p.AddComponent<SpriteRenderer>();
-        p.AddComponent<BoxCollider>();
+        Body(p);
         player.overworldFeet = Sound(p, "OverworldFeet");
         player.underworldFeet = Sound(p, "UnderworldFeet");
         player.playerHit = Sound(p, "PlayerHit");
@@ -116,7 +113,7 @@ public static class Scenes
         bossSpawner.enemies = new[] { vikings[2] };
 
         // Cameras
-        var mainCamera = Obj("Main Camera", -6, 0);
+        var mainCamera = Obj("Main Camera");
         mainCamera.transform.localPosition = new Vector3(-6, 0, -10);
         mainCamera.AddComponent<Camera>();
         var cameraMove = mainCamera.AddComponent<CameraMove>();
@@ -244,6 +241,15 @@ public static class Scenes
         music.music = Sound(music.gameObject, "Music");
     }
 
+    // What the player and the vikings move, animate and collide with
+    private static void Body(GameObject o)
+    {
+        o.AddComponent<CharacterController>();
+        o.AddComponent<Animator>();
+        o.AddComponent<SpriteRenderer>();
+        o.AddComponent<BoxCollider>();
+    }
+
     private static Weapon Weapon(GameObject player, string name, float damage, float attackSpeed, float range)
     {
         var weapon = Obj(name, parent: player).AddComponent<Weapon>();
@@ -299,10 +305,7 @@ public static class Scenes
         var viking = Prefab(name);
         viking.tag = "CartoonViking";
         var enemy = viking.AddComponent<Enemy>();
-        viking.AddComponent<CharacterController>();
-        viking.AddComponent<Animator>();
-        viking.AddComponent<SpriteRenderer>();
-        viking.AddComponent<BoxCollider>();
+        Body(viking);
         enemy.enemyHit = Sound(viking, "EnemyHit");
         enemy.enemyDeath = Sound(viking, "EnemyDeath");
         enemy.weaponSwing = Sound(viking, "EnemySwing");
