@@ -194,6 +194,7 @@ namespace UnityEngine
             }
             var g = (GameObject)target;
             g.transform.parent?.children.Remove(g.transform);
+            StopRoutines(g);
             MarkDestroyed(g);
         }
 
@@ -201,7 +202,6 @@ namespace UnityEngine
         {
             g.destroyed = true;
             objects.Remove(g);
-            StopRoutines(g);
             foreach (var c in g.components) { c.destroyed = true; components.Remove(c); }
             foreach (var child in g.transform.children) MarkDestroyed(child.gameObject);
         }
