@@ -47,7 +47,8 @@ public class Enemy : MonoBehaviour
     public eWorld enemyWorld;
 
     /// <summary>
-    /// Kill picks a random entry from this array, and a null entry means nothing is dropped.
+    /// Kill picks a random entry from this array, and a null entry or an empty array means nothing
+    /// is dropped.
     /// </summary>
     public GameObject[] droppedWeapons;
     
@@ -130,6 +131,7 @@ public class Enemy : MonoBehaviour
     private CharacterController control;
     private Animator anim;
     private SpriteRenderer rend;
+    private Color normalColor;
 
     /// <summary>
     /// Downward speed built up by Fall, in units per second.
@@ -223,7 +225,7 @@ public class Enemy : MonoBehaviour
 
         int x = Random.Range(0, droppedWeapons.Length);
 
-        if(droppedWeapons[x] != null)
+        if(droppedWeapons.Length > 0 && droppedWeapons[x] != null)
         {
             GameObject temp = Instantiate(droppedWeapons[x], transform.position, Quaternion.identity);
 
@@ -274,12 +276,12 @@ public class Enemy : MonoBehaviour
     //a method to flash an entity red
     IEnumerator DamageColor()
     {
-        // Saves the current colour so it can be restored after 0.2 seconds of dark red.
-        Color temp = rend.color;
+        // Dark red for 0.2 seconds, then the colour taken at Start, so a second hit during the flash
+        // does not keep the red.
         rend.color = new Color(0.5f, 0f, 0f, 1f);
 
         yield return new WaitForSeconds(0.2f);
-        rend.color = temp;
+        rend.color = normalColor;
     }
 
     //a coroutine to make an enemy idle before they start moving
@@ -403,6 +405,7 @@ public class Enemy : MonoBehaviour
         control = GetComponent<CharacterController>();
         anim = GetComponent<Animator>();
         rend = GetComponent<SpriteRenderer>();
+        normalColor = rend.color;
 
         // Always starts in pose 1, whatever value is set in the Inspector.
         currentPose = 1;

@@ -269,8 +269,8 @@ public class Player : MonoBehaviour
                 float currentDist = target.transform.position.x - transform.position.x;
                 float enemyDist = other.transform.position.x - transform.position.x;
 
-                // Switches to the new enemy unless it lies short of the current target on the x-axis
-                if (enemyDist >= currentDist) target = other.GetComponent<Enemy>();
+                // Switches to the new enemy when it is at least as near as the current target on the x-axis
+                if (Mathf.Abs(enemyDist) <= Mathf.Abs(currentDist)) target = other.GetComponent<Enemy>();
             }
         }
 

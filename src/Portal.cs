@@ -64,12 +64,12 @@ public class Portal : MonoBehaviour
                 // Allows green
                 if (portal == ePortal.green)
                 {
-                    Activate(true);
+                    Activate(!exitPortal);
                 }
                 // Green portal required for purple
                 else if (portal == ePortal.purple && player.greenTaken)
                 {
-                    Activate(true);
+                    Activate(!exitPortal);
                 }
             }
         }
@@ -129,7 +129,7 @@ public class Portal : MonoBehaviour
     {
         CloseMenu();
 
-        aliveEnemies = FindObjectsOfType<Enemy>();
+        aliveEnemies = FindObjectsOfType<Enemy>(true);
         foreach (Enemy enemies in aliveEnemies)
         {
             if (enemies.enemyWorld == Enemy.eWorld.overworld)

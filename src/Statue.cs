@@ -117,7 +117,7 @@ public class Statue : MonoBehaviour
     {
         CloseMenu();
 
-        aliveEnemies = FindObjectsOfType<Enemy>();
+        aliveEnemies = FindObjectsOfType<Enemy>(true);
 
         foreach (Enemy enemy in aliveEnemies)
         {

@@ -33,6 +33,7 @@ public class Weapon : MonoBehaviour
         // Get Vector between enemy and player and knock back enemy
         Vector3 enemyPlyrVect = enemyPos - currentPos;
         enemyPlyrVect.x = enemyPlyrVect.x > 0 ? 1 : -1; // Normalize x position value
+        enemyPlyrVect.z = 0; // No knockback in depth
 
         // Add to knockbacked enemy the speed and height of weapon
         Vector3 velocity = enemyPlyrVect * knockbackSpeed; // Applied on x-axis

@@ -6,8 +6,13 @@ public class RulesTests
     {
         Game.Free();
         Enemy viking = Game.Spawn("CartoonViking00", 10);
+        viking.health = 1.5f;
         viking.Hit(0.5f);
         Assert.Equal(Enemy.eState.knockback, viking.state);
+        Game.Do("wait 0.1");
+        viking.Hit(0.5f);
+        Game.Do("wait 0.3");
+        Assert.Equal(Color.white, viking.GetComponent<SpriteRenderer>().color);
         viking.Hit(0.5f);
         Assert.Equal(Enemy.eState.death, viking.state);
         Game.Do("wait 0.3");
@@ -77,16 +82,16 @@ public class RulesTests
     }
 
     [Fact]
-    public void TargetSwitchesUnlessTheNewEnemyIsShortAndIsClearedOnDeath()
+    public void TargetSwitchesToTheNearerEnemyAndIsClearedOnDeath()
     {
         Player player = Game.Free();
         Enemy first = Game.Spawn("CartoonViking00", -4), nearer = Game.Spawn("CartoonViking00", -5), further = Game.Spawn("CartoonViking01", -3);
         Engine.Touch(player.gameObject, first.gameObject, "OnTriggerEnter");
         Engine.Touch(player.gameObject, nearer.gameObject, "OnTriggerEnter");
-        Assert.Same(first, player.target);
+        Assert.Same(nearer, player.target);
         Engine.Touch(player.gameObject, further.gameObject, "OnTriggerEnter");
-        Assert.Same(further, player.target);
-        further.Hit(5);
+        Assert.Same(nearer, player.target);
+        nearer.Hit(5);
         Game.Do("wait 1.1");
         Assert.True(player.target is null);
     }
@@ -102,7 +107,11 @@ public class RulesTests
             viking.droppedWeapons = viking.droppedWeapons.Take(2).ToArray();
             viking.Hit(5);
         }
+        Enemy bare = Game.Spawn("CartoonViking00", 30);
+        bare.droppedWeapons = new GameObject[0];
+        bare.Hit(5);
         Game.Do("wait 1.1");
+        Assert.True(bare == null);
         var names = Engine.SceneObjects().Select(o => o.name).ToList();
         Assert.Equal(12, names.Count(n => n == "Axe_Pickup(Clone)" || n == "Sword_Pickup(Clone)"));
         Assert.Contains("Sword_Pickup(Clone)", names);

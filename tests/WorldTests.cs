@@ -50,6 +50,7 @@ public class WorldTests
         Assert.True(Stage.strike);
         Assert.True(Stage.overworld.activeSelf && !Stage.underworld.activeSelf);
         Assert.False(underworldViking.gameObject.activeSelf);
+        Assert.True(overworldViking.gameObject.activeSelf);
     }
 
     [Fact]

@@ -28,8 +28,8 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Engine.Copy(original, position, rotation, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Engine.Copy(original, position, rotation, parent);
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
-        public static T[] FindObjectsOfType<T>() where T : Object =>
-            Engine.components.Where(c => c is T && !c.destroyed && c.gameObject.InScene && c.gameObject.activeInHierarchy).Cast<T>().ToArray();
+        public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object =>
+            Engine.components.Where(c => c is T && !c.destroyed && c.gameObject.InScene && (includeInactive || c.gameObject.activeInHierarchy)).Cast<T>().ToArray();
     }
 
     public sealed class GameObject : Object
