@@ -23,12 +23,12 @@ public class ThrownSpear : MonoBehaviour
         if(collision.gameObject.tag != "Player" && collision.gameObject.GetComponent<Enemy>() != null)
         {
             Enemy enemy = collision.gameObject.GetComponent<Enemy>();
-            Vector3 playerPos = enemy.transform.position;
-            Vector3 enemyPos = transform.position;
+            Vector3 enemyPos = enemy.transform.position;
+            Vector3 spearPos = transform.position;
 
             Weapon playerWeapon = FindObjectOfType<Player>().weapons[(int)Player.eWeapon.spear];
 
-            weapon.Attack(enemy, playerPos, enemyPos, playerWeapon, false);
+            weapon.Attack(enemy, enemyPos, spearPos, playerWeapon, false);
         }
 
         if (throwRight)
