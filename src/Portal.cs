@@ -130,15 +130,15 @@ public class Portal : MonoBehaviour
         CloseMenu();
 
         aliveEnemies = FindObjectsOfType<Enemy>(true);
-        foreach (Enemy enemies in aliveEnemies)
+        foreach (Enemy enemy in aliveEnemies)
         {
-            if (enemies.enemyWorld == Enemy.eWorld.overworld)
+            if (enemy.enemyWorld == Enemy.eWorld.overworld)
             {
-                enemies.gameObject.SetActive(!starter);
+                enemy.gameObject.SetActive(!starter);
             }
             else
             {
-                enemies.gameObject.SetActive(starter);
+                enemy.gameObject.SetActive(starter);
             }
         }
 

@@ -195,11 +195,11 @@ public class Statue : MonoBehaviour
             cutScenes.Play("OverToUnder", false);
             cutScenes.End("OverToUnder", 4f);
 
-            float y = ClosestArea();
+            float x = ClosestArea();
 
-            overToUnderParent.transform.position = new Vector3(y, 0, 0);
+            overToUnderParent.transform.position = new Vector3(x, 0, 0);
 
-            var newWater = Instantiate(overToUnder, new Vector3(y, 0, 0), Quaternion.identity);
+            var newWater = Instantiate(overToUnder, new Vector3(x, 0, 0), Quaternion.identity);
 
             yield return new WaitForSeconds(2.5f);
             Destroy(newWater, 1f);
