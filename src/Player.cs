@@ -92,7 +92,7 @@ public class Player : MonoBehaviour
     private float currentDelay;
     private Weapon current;
     private bool animationPlaying;
-    private bool atkType;
+    private bool lightAttack;
     private bool blocking;
 
     private Vector3 knockbackVelocity;
@@ -389,13 +389,13 @@ public class Player : MonoBehaviour
         }
     }
 
-    void Attack(bool attackType)
+    void Attack(bool lightAttack)
     {
         if (Time.time < currentDelay) return;
 
         speed = speedWhileAttacking;
 
-        if (attackType)
+        if (lightAttack)
         {
             state = eState.lightAttack;
             currentDelay = Time.time + (current.attackSpeed / 2);
@@ -406,7 +406,7 @@ public class Player : MonoBehaviour
             currentDelay = Time.time + current.attackSpeed;
         }
 
-        atkType = attackType;
+        this.lightAttack = lightAttack;
     }
 
     private void UpdateState()
@@ -598,7 +598,7 @@ public class Player : MonoBehaviour
         if (inRange && target != null)
         {
             // Attack in Weapon Class
-            current.Attack(target, target.transform.position, transform.position, current, atkType);
+            current.Attack(target, target.transform.position, transform.position, current, lightAttack);
         }
     }
 
