@@ -488,22 +488,22 @@ public class Player : MonoBehaviour
         {
             case eWeapon.axe:
                 currentWeapon = "_Axe";
-                weaponIdx = 1;
+                weaponIdx = (int)eWeapon.axe;
                 current = weapons[weaponIdx];
                 break;
             case eWeapon.spear:
                 currentWeapon = "_Spear";
-                weaponIdx = 2;
+                weaponIdx = (int)eWeapon.spear;
                 current = weapons[weaponIdx];
                 break;
             case eWeapon.sword:
                 currentWeapon = "_Sword";
-                weaponIdx = 3;
+                weaponIdx = (int)eWeapon.sword;
                 current = weapons[weaponIdx];
                 break;
             default:
                 currentWeapon = "_None";
-                weaponIdx = 0;
+                weaponIdx = (int)eWeapon.none;
                 current = weapons[weaponIdx];
                 break;
         }
