@@ -337,7 +337,6 @@ public class Player : MonoBehaviour
         else if (!jumping && control.isGrounded) verticalSpeed = -(gravity / 2f);
 
         // Movement and facing direction
-        dirHeld = 0;
         dirHeld = Input.GetAxis("Horizontal");
         if (dirHeld > 0 && !animationPlaying) facing = 1;
         else if (dirHeld < 0 && !animationPlaying) facing = 0;
