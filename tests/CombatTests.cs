@@ -1,6 +1,6 @@
 using UnityEngine.UI;
 
-// Jobs 7 to 12: weapon choice, attacks, spear throw, sword block, vikings, player damage and death
+// Weapon choice, attacks, spear throw, sword block, vikings, player damage and death
 public class CombatTests
 {
     private static Player Armed(Player.eWeapon weapon)

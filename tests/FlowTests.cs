@@ -1,6 +1,6 @@
 using UnityEngine.UI;
 
-// Jobs 1 to 6 and 18: menu and scene flow, intro, dialogue, movement, camera areas, cutscene triggers, ambience
+// Menu and scene flow, intro, dialogue, movement, camera areas, cutscene triggers, ambience
 public class FlowTests
 {
     [Fact]

@@ -1,4 +1,4 @@
-// Jobs 13 to 17: statues and worlds, trials and portals, decisions, the wisdom trial, the ending
+// Statues and worlds, trials and portals, decisions, the wisdom trial, the ending
 public class WorldTests
 {
     private static Stage_One Stage => Object.FindObjectOfType<Stage_One>();
