@@ -24,7 +24,7 @@ public class RulesTests
     [Fact]
     public void EnemyAttacksWithinRangeOnEitherSideOncePerCooldown()
     {
-        Player player = Game.Free();
+        Game.Free();
         Enemy viking = Game.Spawn("CartoonViking00", -4.5f);
         Assert.Equal(Enemy.eState.idle, viking.state);
         viking.transform.position = new Vector3(-5.1f, 0, 0);
